@@ -1,0 +1,39 @@
+// Stand-in for the MiniJSON reader (Json2) that the promotion scripts call; the parsing is
+// LitJson's, turned into MiniJSON's shapes.
+using System.Collections.Generic;
+using LitJson;
+
+namespace MiniJSON
+{
+	public static class Json2
+	{
+		/// <summary>Objects as Dictionary&lt;string, object&gt;, arrays as List&lt;object&gt;,
+		/// strings, numbers, booleans, null; null for text that is not JSON.</summary>
+		public static object Deserialize(string json)
+		{
+			try { return Convert(JsonMapper.ToObject(json)); }
+			catch (JsonException) { return null; }
+		}
+
+		static object Convert(JsonData data)
+		{
+			if (data == null) return null;
+			if (data.IsObject)
+			{
+				var dict = new Dictionary<string, object>();
+				foreach (string key in data.Keys) dict[key] = Convert(data[key]);
+				return dict;
+			}
+			if (data.IsArray)
+			{
+				var list = new List<object>();
+				for (int i = 0; i < data.Count; i++) list.Add(Convert(data[i]));
+				return list;
+			}
+			if (data.IsString) return (string)data;
+			if (data.IsBoolean) return (bool)data;
+			if (data.IsDouble) return (double)data;
+			return data.IsInt ? (long)(int)data : (long)data;
+		}
+	}
+}
