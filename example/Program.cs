@@ -1,93 +1,11 @@
 // The start: does the engine's part for the game. It loads the scene, then reads one command a
-// line from standard input and runs frames in between, as a phone would:
-//   wait N | tap NAME | tap X Y | hold left N | hold right N | key NAME [N] | show
-// The run ends at the end of input or when the game quits; PlayerPrefs are then saved.
+// line from standard input (see Commands) and runs frames in between, as a phone would. The run
+// ends at the end of input or when the game quits; PlayerPrefs are then saved.
 using System;
-using System.Linq;
-using UnityEngine;
-using UnityEngine.UI;
 using UnityStandIn;
 
 static class Program
 {
-	static void Frames(int count)
-	{
-		for (int i = 0; i < count && !Host.HasQuit; i++) Host.Frame();
-	}
-
-	static Vector2 ScreenPoint(Vector3 world)
-	{
-		Camera camera = Camera.main;
-		float halfWidth = camera.orthographicSize * Screen.width / Screen.height;
-		return new Vector2((world.x - camera.transform.position.x + halfWidth) / (2 * halfWidth) * Screen.width,
-			(world.y - camera.transform.position.y + camera.orthographicSize) / (2 * camera.orthographicSize) * Screen.height);
-	}
-
-	static void Run(string[] words)
-	{
-		switch (words[0])
-		{
-			case "wait":
-				Frames(int.Parse(words[1]));
-				break;
-			case "tap":
-				Vector2 point;
-				if (words.Length > 2) point = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
-				else
-				{
-					GameObject target = GameObject.Find(words[1]);
-					if (target == null) { Console.WriteLine("no active object named " + words[1]); return; }
-					point = ScreenPoint(target.transform.position);
-				}
-				Host.SetInput(true, point);
-				Frames(1);
-				Host.SetInput(false, point);
-				Frames(1);
-				break;
-			case "hold":
-				float x = words[1] == "left" ? Screen.width / 4f : Screen.width * 3 / 4f;
-				Host.SetInput(true, new Vector2(x, Screen.height / 2f));
-				Frames(int.Parse(words[2]));
-				Host.SetInput(false, new Vector2(x, Screen.height / 2f));
-				break;
-			case "key":
-				Host.SetInput(false, Input.mousePosition, Enum.Parse<KeyCode>(words[1]));
-				Frames(words.Length > 2 ? int.Parse(words[2]) : 1);
-				Host.SetInput(false, Input.mousePosition);
-				break;
-			case "show":
-				Show();
-				break;
-			default:
-				Console.WriteLine("unknown command: " + words[0]);
-				break;
-		}
-	}
-
-	/// <summary>What a player would see: each active object, then the stored PlayerPrefs.</summary>
-	static void Show()
-	{
-		foreach (GameObject root in Host.Objects.Where(o => o.transform.parent == null)) Show(root.transform, 0);
-		Console.WriteLine("PlayerPrefs: " + string.Join(" ", Host.Prefs.Select(p => p.Key + "=" + p.Value)));
-	}
-
-	static void Show(Transform t, int depth)
-	{
-		GameObject go = t.gameObject;
-		if (!go.activeSelf) return;
-		string line = new string(' ', depth * 2) + go.name + " " + t.position;
-		SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
-		if (renderer != null && renderer.sprite != null) line += " sprite=" + renderer.sprite.name;
-		if (renderer != null && renderer.color != Color.white) line += " color=" + renderer.color;
-		if (go.GetComponent<TextMesh>() != null) line += " text=\"" + go.GetComponent<TextMesh>().text + "\"";
-		Text text = go.GetComponent<Text>();
-		if (text != null && text.enabled) line += " text=\"" + text.text + "\"";
-		if (go.GetComponent<Animator>() != null) line += " animator=" + Host.State(go.GetComponent<Animator>());
-		foreach (string clip in Host.Playing(go)) line += " plays=" + clip;
-		Console.WriteLine(line);
-		foreach (Transform child in Host.Children(t)) Show(child, depth + 1);
-	}
-
 	static void Main()
 	{
 		Host.Reset(false);
@@ -95,10 +13,9 @@ static class Program
 		string line;
 		while (!Host.HasQuit && (line = Console.ReadLine()) != null)
 		{
-			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			if (words.Length == 0 || words[0].StartsWith("#")) continue;
+			if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
 			Console.WriteLine("> " + line.Trim());
-			Run(words);
+			Commands.Run(line);
 		}
 		Host.Quit();
 	}

@@ -44,8 +44,8 @@ public static class GameScene
 		return Enumerable.Range(0, count).Select(i => Make(name + (i + 1), parent, x + i * step, y, Art(name, width, height)).transform).ToArray();
 	}
 
-	/// <summary>Builds the scene and activates it; the roots MenuScreen, LevelScreen, MainGame and
-	/// the guide screen (Tutorial) start inactive.</summary>
+	/// <summary>Builds the scene, activates it and runs its first frame; the roots MenuScreen,
+	/// LevelScreen, MainGame and the guide screen (Tutorial) start inactive.</summary>
 	public static void Build()
 	{
 		var active = new List<GameObject>();
@@ -184,6 +184,7 @@ public static class GameScene
 		active.AddRange(toggles);
 		active.AddRange(new[] { ads, cross, back, effect });
 		Host.Load(active.ToArray());
+		Host.Frame();
 	}
 
 	static void BuildGame(out GameObject game)
@@ -259,7 +260,8 @@ public static class GameScene
 		main.MenuOn = Sprite("MenuOn"); main.MenuOff = Sprite("MenuOff");
 		GameObject over = Make("GameOver", game.transform, 0, 0, Art("ResultPanel", 5, 7), false);
 		GameOver result = Add<GameOver>(over);
-		result.Title = Make("Title", Make("UI", over.transform, 0, 2.5f).transform, 0, 0, Sprite("Title")).transform;
+		Make("Title", Make("UI", over.transform, 0, 2.5f).transform, 0, 0, Sprite("Title"));
+		result.Title = Make("Sign", over.transform, 0, 1.8f, Sprite("Sign")).transform;
 		result.LostSign = Make("LostSign", over.transform, 0, 0.8f, Sprite("LostSign")).transform;
 		result.Stars = Children(over.transform, "Star", 3, -1, 1, 1, 0.6f, 0.6f);
 		result.WinSprite = Sprite("Win"); result.LostSprite = Sprite("Lost");
@@ -284,14 +286,16 @@ public static class GameScene
 		tutorial.Tagg = Make("Tagg", lesson.transform, 1.5f, 0, Art("Tagg", 0.4f, 0.4f)).transform;
 		tutorial.End = Make("End", lesson.transform, 1, 0, Art("Portal", 0.5f, 1)).transform;
 		tutorial.Label = Make("Label", lesson.transform, 0, 3, Art("TutorialLabel", 3, 0.6f)).transform;
+		foreach (Transform part in Host.Children(lesson.transform)) part.gameObject.SetActive(false);
 
 		// Water drops and mice are copied from these inactive templates.
 		GameObject random = Make("RandObject", game.transform);
 		main.RandObject = random.transform;
-		main.Mouse = Button("MouseTemplate", random.transform, 0, -1.6f, 0.4f, 0.3f, true).transform;
-		main.FallingWater = Button("WaterTemplate", random.transform, 0, 4, 0.2f, 0.3f, true).transform;
+		main.Mouse = Make("MouseTemplate", random.transform, 0, -1.6f, Art("Mouse", 0.4f, 0.3f)).transform;
+		main.FallingWater = Make("WaterTemplate", random.transform, 0, 4, Art("Drop", 0.2f, 0.3f)).transform;
 		foreach (Transform template in new[] { main.Mouse, main.FallingWater })
 		{
+			Add<BoxCollider2D>(template.gameObject).isTrigger = true;
 			Add<RandomObject>(template.gameObject);
 			Add<Animator>(template.gameObject);
 			template.gameObject.SetActive(false);

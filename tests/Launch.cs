@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test is a fresh launch of the scene the start loads, with its own PlayerPrefs
+/// file; what the game and the stand-ins print is kept in Output.</summary>
+public abstract class Launch : IDisposable
+{
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+	readonly string prefs = Path.GetTempFileName();
+
+	protected Launch()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+		Environment.SetEnvironmentVariable("WWW_HOST", "127.0.0.1:9");
+		Console.SetOut(output);
+		Host.Reset(true);
+		GameScene.Build();
+	}
+
+	/// <summary>The game quits and starts again, keeping what it saved.</summary>
+	protected static void Relaunch()
+	{
+		Host.Quit();
+		Host.Reset(false);
+		GameScene.Build();
+	}
+
+	protected string Output { get { return output.ToString(); } }
+
+	protected static void Run(params string[] commands)
+	{
+		foreach (string command in commands) Commands.Run(command);
+	}
+
+	protected static GameObject Find(string name) { return GameObject.Find(name); }
+
+	protected static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+	protected static string SpriteOf(string name) { return Find(name).GetComponent<SpriteRenderer>().sprite.name; }
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		File.Delete(prefs);
+	}
+}
