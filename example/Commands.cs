@@ -1,5 +1,6 @@
 // The start's commands, one a line, each running frames as a phone would:
 //   wait N | tap NAME | tap X Y | hold left N | hold right N | key NAME [N] | show
+// A tap, and a key, takes one more frame to come up.
 // The tests drive the game through them too.
 using System;
 using System.Linq;
@@ -54,6 +55,7 @@ public static class Commands
 				Host.SetInput(false, Input.mousePosition, Enum.Parse<KeyCode>(words[1]));
 				Frames(words.Length > 2 ? int.Parse(words[2]) : 1);
 				Host.SetInput(false, Input.mousePosition);
+				Frames(1);
 				break;
 			case "show":
 				Show();

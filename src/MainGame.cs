@@ -117,6 +117,7 @@ public class MainGame : MonoBehaviour {
 		Spikes.gameObject.SetActive (true);
 		ScoreBoard.gameObject.SetActive (true);
 		LostGame.gameObject.SetActive (false);
+		LostGame.FindChild ("Retry").gameObject.SetActive (true);
 		isActive = true;
 
 		//random platform

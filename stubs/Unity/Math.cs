@@ -24,12 +24,14 @@ namespace UnityEngine
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode(); }
 		public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
 
-		/// <summary>Moves at most maxDistanceDelta toward target, reaching it exactly.</summary>
+		/// <summary>Moves at most maxDistanceDelta toward target, reaching it exactly; a step that
+		/// would stop short by less than the == tolerance lands on it, as a phone's varying frame
+		/// times make it do.</summary>
 		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
 		{
 			Vector2 d = target - current;
 			float length = (float)System.Math.Sqrt(d.x * d.x + d.y * d.y);
-			return length <= maxDistanceDelta || length == 0 ? target : current + d / length * maxDistanceDelta;
+			return length <= maxDistanceDelta + 1e-5f ? target : current + d / length * maxDistanceDelta;
 		}
 	}
 

@@ -108,7 +108,7 @@ namespace UnityEngine
 	/// <summary>Fed by the host: what is held this frame, and the frame before, gives down and up.</summary>
 	public static class Input
 	{
-		internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), before = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), now = new HashSet<KeyCode>(), before = new HashSet<KeyCode>();
 		static bool touching, touched, next;
 		static Vector3 point, nextPoint;
 
@@ -118,17 +118,16 @@ namespace UnityEngine
 		{
 			touched = touching; touching = next;
 			if (touching || touched) point = nextPoint;
+			before = now; now = new HashSet<KeyCode>(held);
 		}
-
-		internal static void EndFrame() { before = new HashSet<KeyCode>(held); }
 
 		internal static bool released { get { return touched && !touching; } }
 
 		public static Vector3 mousePosition { get { return point; } }
 		public static bool GetMouseButton(int button) { return touching; }
 		public static bool GetMouseButtonDown(int button) { return touching && !touched; }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !before.Contains(key); }
+		public static bool GetKey(KeyCode key) { return now.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return now.Contains(key) && !before.Contains(key); }
 	}
 
 	public static class GUI
