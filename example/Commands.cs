@@ -1,6 +1,6 @@
 // The start's commands, one a line, each running frames as a phone would:
 //   wait N | tap NAME | tap X Y | hold left N | hold right N | key NAME [N] | show
-// A tap, and a key, takes one more frame to come up.
+// A tap, a hold and a key each take one more frame to come up.
 // The tests drive the game through them too.
 using System;
 using System.Linq;
@@ -50,6 +50,7 @@ public static class Commands
 				Host.SetInput(true, new Vector2(x, Screen.height / 2f));
 				Frames(int.Parse(words[2]));
 				Host.SetInput(false, new Vector2(x, Screen.height / 2f));
+				Frames(1);
 				break;
 			case "key":
 				Host.SetInput(false, Input.mousePosition, Enum.Parse<KeyCode>(words[1]));

@@ -33,6 +33,21 @@ public abstract class Launch : IDisposable
 
 	protected string Output { get { return output.ToString(); } }
 
+	/// <summary>A later launch, past the story (and the tutorial unless told), on the menu.</summary>
+	protected static void ToMenu(bool tutorialDone = true)
+	{
+		PlayerPrefs.SetInt("Story", 1);
+		PlayerPrefs.SetInt("Tutorial", tutorialDone ? 1 : 0);
+		Relaunch();
+	}
+
+	/// <summary>From the menu, taps Start and the tile of a stage on the first page.</summary>
+	protected static void Play(int stage)
+	{
+		ToMenu();
+		Run("tap Start", "tap " + stage);
+	}
+
 	protected static void Run(params string[] commands)
 	{
 		foreach (string command in commands) Commands.Run(command);
@@ -43,6 +58,12 @@ public abstract class Launch : IDisposable
 	protected static bool Shown(string name) { return GameObject.Find(name) != null; }
 
 	protected static string SpriteOf(string name) { return Find(name).GetComponent<SpriteRenderer>().sprite.name; }
+
+	protected static Color ColorOf(string name) { return Find(name).GetComponent<SpriteRenderer>().color; }
+
+	protected static string TextOf(string name) { return Find(name).GetComponent<TextMesh>().text; }
+
+	protected static Vector3 At(string name) { return Find(name).transform.position; }
 
 	public void Dispose()
 	{

@@ -17,23 +17,23 @@ namespace MiniJSON
 
 		static object Convert(JsonData data)
 		{
-			if (data == null) return null;
-			if (data.IsObject)
+			switch (data == null ? JsonType.None : data.GetJsonType())
 			{
-				var dict = new Dictionary<string, object>();
-				foreach (string key in data.Keys) dict[key] = Convert(data[key]);
-				return dict;
+				case JsonType.Object:
+					var dict = new Dictionary<string, object>();
+					foreach (string key in data.Keys) dict[key] = Convert(data[key]);
+					return dict;
+				case JsonType.Array:
+					var list = new List<object>();
+					for (int i = 0; i < data.Count; i++) list.Add(Convert(data[i]));
+					return list;
+				case JsonType.String: return (string)data;
+				case JsonType.Boolean: return (bool)data;
+				case JsonType.Double: return (double)data;
+				case JsonType.Int: return (long)(int)data;
+				case JsonType.Long: return (long)data;
+				default: return null;
 			}
-			if (data.IsArray)
-			{
-				var list = new List<object>();
-				for (int i = 0; i < data.Count; i++) list.Add(Convert(data[i]));
-				return list;
-			}
-			if (data.IsString) return (string)data;
-			if (data.IsBoolean) return (bool)data;
-			if (data.IsDouble) return (double)data;
-			return data.IsInt ? (long)(int)data : (long)data;
 		}
 	}
 }
