@@ -62,6 +62,7 @@ public class CrossPromote : MonoBehaviour
 			hasAD =false;
 			ready=false;
             AD.flg_promotead = false;
+            AD.is_fullad = false;
 		}
 	}
 	IEnumerator  Show()

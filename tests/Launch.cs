@@ -39,6 +39,7 @@ public abstract class Launch : IDisposable
 		PlayerPrefs.SetInt("Story", 1);
 		PlayerPrefs.SetInt("Tutorial", tutorialDone ? 1 : 0);
 		Relaunch();
+		Run("wait 1");
 	}
 
 	/// <summary>From the menu, taps Start and the tile of a stage on the first page.</summary>
@@ -51,6 +52,14 @@ public abstract class Launch : IDisposable
 	protected static void Run(params string[] commands)
 	{
 		foreach (string command in commands) Commands.Run(command);
+	}
+
+	/// <summary>Runs frames until it happens, at most the given number.</summary>
+	protected static bool Within(int frames, Func<bool> happened)
+	{
+		for (int i = 0; i < frames; i++, Run("wait 1"))
+			if (happened()) return true;
+		return false;
 	}
 
 	protected static GameObject Find(string name) { return GameObject.Find(name); }

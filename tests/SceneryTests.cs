@@ -6,13 +6,6 @@ using Xunit;
 
 public class SceneryTests : Launch
 {
-	static bool Within(int frames, Func<bool> happened)
-	{
-		for (int i = 0; i < frames; i++, Run("wait 1"))
-			if (happened()) return true;
-		return false;
-	}
-
 	[Fact]
 	public void MenuButtonsWobbleBubblesDriftAndLevelBoxesAndDropsCycle()
 	{
