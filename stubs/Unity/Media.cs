@@ -114,6 +114,12 @@ namespace UnityEngine
 
 		internal static void Set(bool touch, Vector3 at) { next = touch; nextPoint = at; }
 
+		internal static void Reset()
+		{
+			touching = touched = next = false;
+			held.Clear(); now.Clear(); before.Clear();
+		}
+
 		internal static void NextFrame()
 		{
 			touched = touching; touching = next;
