@@ -1,7 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Text.RegularExpressions;
 using Batch;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,8 +6,6 @@ using Xunit;
 
 public class AdTests : Launch
 {
-	static int Count(string text, string line) { return Regex.Matches(text, Regex.Escape(line)).Count; }
-
 	static void Lose() { Run("hold left 100", "wait 10"); }
 
 	[Fact]
@@ -159,7 +153,7 @@ public class PromotionTests : Launch
 			Assert.Equal("com.example.next text", Find("Des").GetComponent<Text>().text);
 			Assert.Equal(new Vector2(1.5f, 1.5f), (Vector2)Find("ticon").GetComponent<SpriteRenderer>().bounds.size);
 			Run("tap ticon", "tap download");
-			Assert.Equal(2, Regex.Matches(Output, "open market://details\\?id=com.example.next").Count);
+			Assert.Equal(2, Count(Output, "open market://details?id=com.example.next"));
 			Assert.False(Host.HasQuit);
 			Run("key Escape");
 			Assert.True(Host.HasQuit);

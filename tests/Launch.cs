@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -61,6 +62,9 @@ public abstract class Launch : IDisposable
 			if (happened()) return true;
 		return false;
 	}
+
+	/// <summary>How often the line was printed.</summary>
+	protected static int Count(string text, string line) { return Regex.Matches(text, Regex.Escape(line)).Count; }
 
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
 

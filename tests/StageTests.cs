@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -139,7 +138,7 @@ public class StageTests : Launch
 			Run("tap Start", "tap Next", "wait 60", "tap 18", "hold right 600", "tap Menu");
 		}
 		for (int i = 1; i <= 5; i++)
-			Assert.Single(Regex.Matches(Output, "achievement ACHIEVEMENT_ID_STAGE_" + i + " 100"));
+			Assert.Equal(1, Count(Output, "achievement ACHIEVEMENT_ID_STAGE_" + i + " 100"));
 		Assert.Contains("[Social] score 360 to LEADERBOARD_ID", Output);
 	}
 
