@@ -67,10 +67,14 @@ public static class Commands
 		}
 	}
 
-	/// <summary>What a player would see: each active object, then the stored PlayerPrefs.</summary>
+	/// <summary>What a player would see: each active object, the GUI buttons of the last frame,
+	/// then the stored PlayerPrefs.</summary>
 	static void Show()
 	{
 		foreach (GameObject root in Host.Objects.Where(o => o.transform.parent == null)) Show(root.transform, 0);
+		foreach (var (position, image) in Host.Buttons)
+			Console.WriteLine("GUI button (" + position.x + ", " + position.y + ", " + position.width + " x " + position.height
+				+ ") image=" + image.width + " x " + image.height);
 		Console.WriteLine("PlayerPrefs: " + string.Join(" ", Host.Prefs.Select(p => p.Key + "=" + p.Value)));
 	}
 

@@ -109,6 +109,7 @@ public class PromotionTests : Launch
 			Assert.True(Promoting());
 			Assert.Equal(4, PlayerPrefs.GetInt("com.example.next"));
 			Assert.DoesNotContain("full-screen", Output);
+			Assert.DoesNotContain("[Application] open", Output);
 			Run("tap 360 640");
 			Assert.Contains("[Application] open market://details?id=com.example.next", Output);
 			Run("tap 612 1188");

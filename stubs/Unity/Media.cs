@@ -138,10 +138,27 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		/// <summary>True on the frame the touch ends inside the rect (GUI y counts from the top).</summary>
+		/// <summary>The buttons drawn by the last repaint, and the one the touch went down on.</summary>
+		internal static readonly List<(Rect position, Texture image)> drawn = new List<(Rect, Texture)>();
+		static Rect? hot;
+		static bool mouseEvent;
+
+		/// <summary>Each OnGUI pass handles either the touch going down or up, or the repaint.</summary>
+		internal static void Begin(bool mouse)
+		{
+			mouseEvent = mouse;
+			if (mouse && Input.GetMouseButtonDown(0)) hot = null;
+			if (!mouse) drawn.Clear();
+		}
+
+		/// <summary>True when the touch comes up inside the rect it went down in, the button being
+		/// drawn when it went down (GUI y counts from the top).</summary>
 		public static bool Button(Rect position, Texture image)
 		{
-			return Input.released && position.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
+			if (!mouseEvent) { drawn.Add((position, image)); return false; }
+			bool inside = position.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
+			if (Input.GetMouseButtonDown(0) && hot == null && inside) hot = position;
+			return Input.released && inside && hot.Equals(position);
 		}
 	}
 
