@@ -121,6 +121,11 @@ public class AD_Controller : MonoBehaviour
             return;
         }
 
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
+
         interstitial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.AdLoaded += new EventHandler<EventArgs>(onFullAdMobLoaded);
@@ -253,7 +258,7 @@ public class AD_Controller : MonoBehaviour
         var dict = MiniJSON.Json2.Deserialize(response) as Dictionary<string, object>;
         object data;
         List<object> results = new List<object>();
-        if (dict.TryGetValue("data", out data))
+        if (dict != null && dict.TryGetValue("data", out data))
         {
             results = (List<object>)data;
         }

@@ -99,7 +99,7 @@ public class BackPromote : MonoBehaviour
         object data;
         List<object> results = new List<object>();
 
-        if (dict.TryGetValue("data", out data))
+        if (dict != null && dict.TryGetValue("data", out data))
         {
             results = (List<object>)data;
         }

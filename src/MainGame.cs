@@ -275,7 +275,9 @@ public class MainGame : MonoBehaviour {
 
 		for (int i = 0; i < Stage.Length; i++) 
 		{
-			if(PlayerPrefs.GetInt((i + 1).ToString()) > 0)
+			// A stage counts as completed once its completion has unlocked the next key; an unlocked
+			// stage already stores 1.
+			if(PlayerPrefs.GetInt((i + 2).ToString()) > 0)
 				number01 ++;
 			if(PlayerPrefs.GetInt((i + 1).ToString()) > 3)
 				number03 ++;

@@ -163,6 +163,9 @@ public class PlayerController : MonoBehaviour
         {
             // After the portal the player stops steering but keeps drifting right until Win runs
             // 1.5 s later.
+            // Clears any pending LoseGame so a spike hit just before the portal cannot also lose the
+            // level.
+            CancelInvoke();
             Invoke("Win", 1.5f);
             isActive = false;
             ScreenManager.GetScreens("MainGame").GetComponent<MainGame>().isActive = false;
@@ -170,8 +173,8 @@ public class PlayerController : MonoBehaviour
         }
 
         // Touching a spike plays the death animation and loses after a 1 s delay; isActive stops
-        // movement meanwhile.
-        if (col.gameObject.name.Contains("tagg") || col.gameObject.name == "spikes")
+        // movement meanwhile, and a second spike or one after the portal is ignored.
+        if (isActive && (col.gameObject.name.Contains("tagg") || col.gameObject.name == "spikes"))
         {
             isActive = false;
             Ball.GetComponent<Animator>().SetInteger("state", 1);
@@ -192,8 +195,6 @@ public class PlayerController : MonoBehaviour
     void Win()
     {
         isComplete = false;
-        // Clears any pending LoseGame so a spike hit just before the portal cannot also lose the
-        // level.
         CancelInvoke();
         CompleteGame();
     }

@@ -166,5 +166,6 @@ public class PromotionTests : Launch
 		ToMenu();
 		Run("key Escape");
 		Assert.True(Host.HasQuit);
+		Assert.DoesNotContain("Exception", Output);
 	}
 }

@@ -130,9 +130,11 @@ public class StageTests : Launch
 	[Fact]
 	public void EachAchievementIsReportedOnce()
 	{
-		for (int i = 1; i <= 17; i++) PlayerPrefs.SetInt(i.ToString(), 4);
-		PlayerPrefs.SetInt("18", 1);
+		for (int i = 1; i <= 16; i++) PlayerPrefs.SetInt(i.ToString(), 4);
+		PlayerPrefs.SetInt("17", 1);
 		ToMenu();
+		Run("tap Start", "tap Next", "wait 60", "tap 17", "hold right 600", "tap Menu");
+		Assert.Equal(0, Count(Output, "achievement ACHIEVEMENT_ID_STAGE_2 "));
 		for (int round = 0; round < 2; round++)
 		{
 			Run("tap Start", "tap Next", "wait 60", "tap 18", "hold right 600", "tap Menu");

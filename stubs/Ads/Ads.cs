@@ -45,5 +45,6 @@ namespace GoogleMobileAds.Api
 
 		public bool IsLoaded() { return loaded; }
 		public void Show() { Console.WriteLine("[Ads] full-screen ad shown"); }
+		public void Destroy() { loaded = false; }
 	}
 }
