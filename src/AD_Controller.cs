@@ -29,7 +29,6 @@ public class AD_Controller : MonoBehaviour
     private bool is_videoad;
 
     private string campainurl = "http://promo-server.example/promote/campain.txt"; 
-    private static Action<bool> cl;
 
     void Awake()
     {

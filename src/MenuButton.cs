@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -18,9 +17,6 @@ public class MenuButton : MonoBehaviour
 
     public Transform BG;
 
-    private static Dictionary<string, int> dd = null;
-
-
     private void Awake()
     {
         if (name == "startScreen")
@@ -32,8 +28,6 @@ public class MenuButton : MonoBehaviour
                 Camera.main.orthographicSize * 2 / GetComponent<SpriteRenderer>().bounds.size.y);
         }
     }
-
-    private static Dictionary<string, int> de = null;
 
     void Update()
     {
