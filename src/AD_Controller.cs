@@ -206,39 +206,39 @@ public class AD_Controller : MonoBehaviour
 
     IEnumerator CampainCheck()
     {
-        WWW www2;
-        www2 = new WWW(campainurl);
-        yield return www2;
+        WWW www;
+        www = new WWW(campainurl);
+        yield return www;
 
         int old = PlayerPrefs.GetInt("old");
 
-        if (www2.error == null)
+        if (www.error == null)
         {
-            List<object> gList2 = Deserialize(www2.text);
+            List<object> gList = Deserialize(www.text);
 
-            foreach (object g in gList2)
+            foreach (object g in gList)
             {
-                Dictionary<string, object> entry2 = (Dictionary<string, object>)g;
+                Dictionary<string, object> entry = (Dictionary<string, object>)g;
 
-                string gameid2 = (string)entry2["id"];
+                string gameid = (string)entry["id"];
 
-                string available2 = (string)entry2["available"];
+                string available = (string)entry["available"];
 
-                string new2 = (string)entry2["new"];
+                string newOnly = (string)entry["new"];
 
-                string msg2 = (string)entry2["message"];
+                string msg = (string)entry["message"];
 
-                if (gameid2 == "com.zalretec.waterga")
+                if (gameid == "com.zalretec.waterga")
                 {  
-                    if (available2 == "yes")
+                    if (available == "yes")
                     {
-                        if ((new2 == "yes" && old == 0) || (new2 == "no"))
+                        if ((newOnly == "yes" && old == 0) || (newOnly == "no"))
                         {
                             PlayerPrefs.SetInt("NO_ADS", 1);
                             PlayerPrefs.Save();
 
                             text1.enabled = true;
-                            text1.text = msg2;
+                            text1.text = msg;
 
                             hideBanner();
                         }                        

@@ -5,7 +5,7 @@ using MiniJSON;
 public class CrossPromote : MonoBehaviour
 {
 	private Texture btnTexture; 
-	private Texture btnTexture2; 
+	private Texture closeTexture; 
 	private string closeimg= "http://zalretec-studio.example/promote/close.png";
 	private string dataurl= "http://zalretec-studio.example/promote/data.txt";
 	private string gamelink=string.Empty;
@@ -33,8 +33,8 @@ public class CrossPromote : MonoBehaviour
             {
                 continue;
             }
-            int stt =PlayerPrefs.GetInt (gameid);
-			if(stt<5)
+            int shown =PlayerPrefs.GetInt (gameid);
+			if(shown<5)
 			{
 				gamelink = (string)link[ "android" ];  
 				imageurl = (string)image[ "android" ];
@@ -70,12 +70,12 @@ public class CrossPromote : MonoBehaviour
 		WWW www = new WWW(imageurl);
 		yield return www;
 
-		WWW www2 = new WWW(closeimg);
-		yield return www2;
+		WWW closeWww = new WWW(closeimg);
+		yield return closeWww;
 
 		if (www.error == null) {
 			btnTexture= www.texture;
-			btnTexture2= www2.texture;
+			closeTexture= closeWww.texture;
 			hasAD = true;
             AD.is_fullad = true;
             AD.flg_promotead = true;
@@ -93,7 +93,7 @@ public class CrossPromote : MonoBehaviour
 			{  
 				Application.OpenURL(gamelink);  
 			} 
-			if (GUI.Button(new Rect(Screen.width*9/10-Screen.width/10, Screen.height/10-Screen.width/10, Screen.width/10, Screen.width/10), btnTexture2))  
+			if (GUI.Button(new Rect(Screen.width*9/10-Screen.width/10, Screen.height/10-Screen.width/10, Screen.width/10, Screen.width/10), closeTexture))  
 			{  
 				this.gameObject.SetActive(false);
 			} 
@@ -102,12 +102,12 @@ public class CrossPromote : MonoBehaviour
 	List<object> Deserialize(string response)  
 	{  
 		Dictionary<string, object> dict = Json2.Deserialize(response) as Dictionary<string, object>; 
-		object obj; 
-		List<object> tem=new List<object>();
-		if (dict != null && dict.TryGetValue("data", out obj))  
+		object data; 
+		List<object> results=new List<object>();
+		if (dict != null && dict.TryGetValue("data", out data))  
 		{  
-			tem = (List<object>)obj;  
+			results = (List<object>)data;  
 		}  
-		return tem;
+		return results;
 	}  
 }

@@ -269,44 +269,44 @@ public class MainGame : MonoBehaviour {
 		//4 - 3 stars or more 2/3 stages
 		//5 - all 3 star stages
 
-		int number01 = 0;
-		int number03 = 0;
-		int number04 = 0;
+		int completedStages = 0;
+		int threeStarStages = 0;
+		int leaderboardScore = 0;
 
 		for (int i = 0; i < Stage.Length; i++) 
 		{
 			// A stage counts as completed once its completion has unlocked the next key; an unlocked
 			// stage already stores 1.
 			if(PlayerPrefs.GetInt((i + 2).ToString()) > 0)
-				number01 ++;
+				completedStages ++;
 			if(PlayerPrefs.GetInt((i + 1).ToString()) > 3)
-				number03 ++;
+				threeStarStages ++;
 			// Leaderboard score is five times the sum of stored values across all stages.
-			number04 += 5 * PlayerPrefs.GetInt((i + 1).ToString());
+			leaderboardScore += 5 * PlayerPrefs.GetInt((i + 1).ToString());
 		}
-		GameCenter.SubmitScore (number04);
+		GameCenter.SubmitScore (leaderboardScore);
         // Each achievement is submitted once; its PlayerPrefs flag blocks repeats.
-        if (number01 > Stage.Length / 2 && PlayerPrefs.GetInt("Archieve01") != 1)
+        if (completedStages > Stage.Length / 2 && PlayerPrefs.GetInt("Archieve01") != 1)
         {
 			GameCenter.SummitAchievement(1);
             PlayerPrefs.SetInt("Archieve01", 1);
         }
-        if (number01 == Stage.Length && PlayerPrefs.GetInt("Archieve02") != 1)
+        if (completedStages == Stage.Length && PlayerPrefs.GetInt("Archieve02") != 1)
         {
 			GameCenter.SummitAchievement(2);
             PlayerPrefs.SetInt("Archieve02", 1);
         }
-		if (number03 >= Stage.Length / 3 && PlayerPrefs.GetInt("Archieve03") != 1)
+		if (threeStarStages >= Stage.Length / 3 && PlayerPrefs.GetInt("Archieve03") != 1)
 		{
 			GameCenter.SummitAchievement(3);
 			PlayerPrefs.SetInt("Archieve03", 1);
 		}
-		if (number03 >= Stage.Length * 2 /3 && PlayerPrefs.GetInt("Archieve04") != 1)
+		if (threeStarStages >= Stage.Length * 2 /3 && PlayerPrefs.GetInt("Archieve04") != 1)
 		{
 			GameCenter.SummitAchievement(4);
 			PlayerPrefs.SetInt("Archieve04", 1);
 		}
-		if ( number03 == Stage.Length && PlayerPrefs.GetInt("Archieve05") != 1)
+		if ( threeStarStages == Stage.Length && PlayerPrefs.GetInt("Archieve05") != 1)
 		{
 			GameCenter.SummitAchievement(5);
 			PlayerPrefs.SetInt("Archieve05", 1);
