@@ -254,7 +254,7 @@ public class AD_Controller : MonoBehaviour
 
     private List<object> Deserialize(string response)
     {
-        var dict = MiniJSON.Json2.Deserialize(response) as Dictionary<string, object>;
+        var dict = MiniJSON.Json.Deserialize(response) as Dictionary<string, object>;
         object data;
         List<object> results = new List<object>();
         if (dict != null && dict.TryGetValue("data", out data))

@@ -95,7 +95,7 @@ public class BackPromote : MonoBehaviour
 
     private List<object> Deserialize(string response)
     {
-        var dict = MiniJSON.Json2.Deserialize(response) as Dictionary<string, object>;
+        var dict = MiniJSON.Json.Deserialize(response) as Dictionary<string, object>;
         object data;
         List<object> results = new List<object>();
 

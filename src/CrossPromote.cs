@@ -101,7 +101,7 @@ public class CrossPromote : MonoBehaviour
 	}
 	List<object> Deserialize(string response)  
 	{  
-		Dictionary<string, object> dict = Json2.Deserialize(response) as Dictionary<string, object>; 
+		Dictionary<string, object> dict = Json.Deserialize(response) as Dictionary<string, object>; 
 		object data; 
 		List<object> results=new List<object>();
 		if (dict != null && dict.TryGetValue("data", out data))  

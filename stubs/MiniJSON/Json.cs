@@ -1,11 +1,11 @@
-// Stand-in for the MiniJSON reader (Json2) that the promotion scripts call; the parsing is
+// Stand-in for the MiniJSON reader (Json) that the promotion scripts call; the parsing is
 // LitJson's, turned into MiniJSON's shapes.
 using System.Collections.Generic;
 using LitJson;
 
 namespace MiniJSON
 {
-	public static class Json2
+	public static class Json
 	{
 		/// <summary>Objects as Dictionary&lt;string, object&gt;, arrays as List&lt;object&gt;,
 		/// strings, numbers, booleans, null; null for text that is not JSON.</summary>
