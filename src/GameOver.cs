@@ -97,7 +97,7 @@ public class GameOver : MonoBehaviour {
 			// Only Next advances the stage before restarting. Other statuses replay the same
 			// stage.
 			if(status == Status.Next){
-				ScreenManager.GetScreens("MainGame").GetComponent<MainGame>().stagename++;
+				ScreenManager.GetScreens("MainGame").GetComponent<MainGame>().stageIndex++;
 			}
 			ScreenManager.GetScreens("MainGame").GetComponent<MainGame>().StartGame();
 			break;

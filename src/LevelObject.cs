@@ -23,7 +23,7 @@ public class LevelObject : MonoBehaviour {
 
 		ScreenManager.GetScreens ("MainGame").gameObject.SetActive (true);
 		// Tile names are 1-based, stage indexes 0-based.
-		ScreenManager.GetScreens ("MainGame").GetComponent<MainGame> ().stagename = int.Parse(name) - 1;
+		ScreenManager.GetScreens ("MainGame").GetComponent<MainGame> ().stageIndex = int.Parse(name) - 1;
 		ScreenManager.GetScreens ("MainGame").GetComponent<MainGame> ().StartGame();
 		ScreenManager.GetScreens ("LevelScreen").gameObject.SetActive (false);
 		BG.gameObject.SetActive (false);

@@ -33,7 +33,7 @@ public class MainGame : MonoBehaviour {
 	public Sprite RetryOn, NextOn, MenuOn;
 	public Sprite RetryOff, NextOff, MenuOff;
 
-	internal int stagename;
+	internal int stageIndex;
 
     public Transform Mouse, FallingWater;
     public Transform RandObject;
@@ -52,8 +52,8 @@ public class MainGame : MonoBehaviour {
         float X = Camera.main.transform.position.x + Camera.main.orthographicSize * Screen.width / Screen.height - ScoreBoard.GetComponent<SpriteRenderer>().bounds.size.x / 2;
         float Y = Camera.main.transform.position.y + Camera.main.orthographicSize - ScoreBoard.GetComponent<SpriteRenderer>().bounds.size.y / 2;
         ScoreBoard.localPosition = new Vector2(X, Y);
-        // stagename must be set before this call; the player starts at that stage's flag.
-        Player.position = Stage[stagename].FindChild("flag").position;
+        // stageIndex must be set before this call; the player starts at that stage's flag.
+        Player.position = Stage[stageIndex].FindChild("flag").position;
     }
 	
 	public void PauseGame()
@@ -109,11 +109,11 @@ public class MainGame : MonoBehaviour {
 		ResetPosition ();
 		// Must run before CreateRandomObject, which spaces objects along this stage's Complete
 		// marker.
-		CompleteSign = Stage [stagename].FindChild ("Complete");
+		CompleteSign = Stage [stageIndex].FindChild ("Complete");
 		
 		Player.gameObject.SetActive (true);
 		Player.GetComponent<PlayerController> ().isActive = true;
-		Stage [stagename].gameObject.SetActive (true);
+		Stage [stageIndex].gameObject.SetActive (true);
 		Spikes.gameObject.SetActive (true);
 		ScoreBoard.gameObject.SetActive (true);
 		LostGame.gameObject.SetActive (false);
@@ -121,7 +121,7 @@ public class MainGame : MonoBehaviour {
 		isActive = true;
 
 		//random platform
-		Transform[] trans = Stage [stagename].GetComponentsInChildren<Transform>();
+		Transform[] trans = Stage [stageIndex].GetComponentsInChildren<Transform>();
 		for (int i =0; i < trans.Length; i++)
 		{
 			if(trans[i].gameObject.name.Contains("obs"))
@@ -130,21 +130,21 @@ public class MainGame : MonoBehaviour {
         Score = 0;
 		TotalScore = 0;
         // Goal for the first star; CheckUnlock advances it.
-        GoalScore = Goal.GoalUnlock[stagename, 0];     
+        GoalScore = Goal.GoalUnlock[stageIndex, 0];     
         // Pads stage numbers under 10 to two digits, e.g. index 4 shows STAGE 05.
-        StageLable.GetComponent<TextMesh>().text = stagename < 9 ? "STAGE 0" + (stagename + 1) : "STAGE " + (stagename + 1);
-        StageLable2.GetComponent<TextMesh>().text = stagename < 9 ? "STAGE 0" + (stagename + 1) : "STAGE " + (stagename + 1);
+        StageLable.GetComponent<TextMesh>().text = stageIndex < 9 ? "STAGE 0" + (stageIndex + 1) : "STAGE " + (stageIndex + 1);
+        StageLable2.GetComponent<TextMesh>().text = stageIndex < 9 ? "STAGE 0" + (stageIndex + 1) : "STAGE " + (stageIndex + 1);
 
 		for (int i = 0; i < Unlock.Length; i++) {
 			Unlock[i].GetComponent<UnlockEffect>().InitEffect();		
 		}
 		// Cached so the result screens can enable this stage's dim overlays.
-		Dims = Stage [stagename].GetComponentsInChildren<Transform> ();
+		Dims = Stage [stageIndex].GetComponentsInChildren<Transform> ();
 		SoundManager.PlayMusic ();
 
         CreateRandomObject();
 		//Start Pause
-		if (stagename == 0 && PlayerPrefs.GetInt("Tutorial") == 0)
+		if (stageIndex == 0 && PlayerPrefs.GetInt("Tutorial") == 0)
 		{
 			PauseGame();
 		}
@@ -195,7 +195,7 @@ public class MainGame : MonoBehaviour {
 		ResetPosition ();
 		//LostGame
 		Player.gameObject.SetActive (false);
-		Stage [stagename].gameObject.SetActive (false);
+		Stage [stageIndex].gameObject.SetActive (false);
 		Spikes.gameObject.SetActive (false);
 		ScoreBoard.gameObject.SetActive (false);
 		LostGame.gameObject.SetActive (true);
@@ -222,7 +222,7 @@ public class MainGame : MonoBehaviour {
         
 		//LostGame
 		Player.gameObject.SetActive (false);
-		Stage [stagename].gameObject.SetActive (false);
+		Stage [stageIndex].gameObject.SetActive (false);
 		Spikes.gameObject.SetActive (false);
 		ScoreBoard.gameObject.SetActive (false);
 		LostGame.gameObject.SetActive (true);
@@ -236,21 +236,21 @@ public class MainGame : MonoBehaviour {
 		
 		LostGame.GetComponent<GameOver>().Complete(TotalScore);
 		// No Next button after the final stage.
-		if (stagename == Stage.Length - 1) 
+		if (stageIndex == Stage.Length - 1) 
 		{
 			LostGame.FindChild ("Retry").gameObject.SetActive(false);
 		}
         isActive = false;
 
 		// Unlocks the next stage without overwriting stars it already has.
-		if(PlayerPrefs.GetInt((stagename + 2).ToString()) == 0){
-			PlayerPrefs.SetInt((stagename + 2).ToString(), 1);
+		if(PlayerPrefs.GetInt((stageIndex + 2).ToString()) == 0){
+			PlayerPrefs.SetInt((stageIndex + 2).ToString(), 1);
 		} 
 		// Stores stars plus one so an unlocked, starless stage still reads nonzero; keeps only the
 		// best result.
-		if (PlayerPrefs.GetInt ((stagename + 1).ToString ()) < TotalScore + 1) 
+		if (PlayerPrefs.GetInt ((stageIndex + 1).ToString ()) < TotalScore + 1) 
 		{
-			PlayerPrefs.SetInt ((stagename + 1).ToString (), TotalScore + 1);
+			PlayerPrefs.SetInt ((stageIndex + 1).ToString (), TotalScore + 1);
 			PlayerPrefs.Save();
 		}
 		CheckAchievement ();
@@ -321,7 +321,7 @@ public class MainGame : MonoBehaviour {
         {
             Unlock[TotalScore].GetComponent<UnlockEffect>().PlayEffect();
 	        // After the third star the goal stays unchanged, as no further goal exists.
-	        GoalScore = TotalScore == 2 ? GoalScore : Goal.GoalUnlock[stagename, TotalScore + 1];
+	        GoalScore = TotalScore == 2 ? GoalScore : Goal.GoalUnlock[stageIndex, TotalScore + 1];
             TotalScore++;
         }
     }
