@@ -11,7 +11,7 @@ public class GameCenter : MonoBehaviour {
 	public static void ShowHighScore(){
 		GameObject.Find("GameCenter").gameObject.GetComponent<GameCenter>().HighScore();
 	}
-	public static void SummitAchievement(int stage){
+	public static void SubmitAchievement(int stage){
 		GameObject.Find("GameCenter").gameObject.GetComponent<GameCenter>().Achievement(stage);
 	}
 	public static void Rate(){

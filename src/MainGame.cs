@@ -288,27 +288,27 @@ public class MainGame : MonoBehaviour {
         // Each achievement is submitted once; its PlayerPrefs flag blocks repeats.
         if (completedStages > Stage.Length / 2 && PlayerPrefs.GetInt("Archieve01") != 1)
         {
-			GameCenter.SummitAchievement(1);
+			GameCenter.SubmitAchievement(1);
             PlayerPrefs.SetInt("Archieve01", 1);
         }
         if (completedStages == Stage.Length && PlayerPrefs.GetInt("Archieve02") != 1)
         {
-			GameCenter.SummitAchievement(2);
+			GameCenter.SubmitAchievement(2);
             PlayerPrefs.SetInt("Archieve02", 1);
         }
 		if (threeStarStages >= Stage.Length / 3 && PlayerPrefs.GetInt("Archieve03") != 1)
 		{
-			GameCenter.SummitAchievement(3);
+			GameCenter.SubmitAchievement(3);
 			PlayerPrefs.SetInt("Archieve03", 1);
 		}
 		if (threeStarStages >= Stage.Length * 2 /3 && PlayerPrefs.GetInt("Archieve04") != 1)
 		{
-			GameCenter.SummitAchievement(4);
+			GameCenter.SubmitAchievement(4);
 			PlayerPrefs.SetInt("Archieve04", 1);
 		}
 		if ( threeStarStages == Stage.Length && PlayerPrefs.GetInt("Archieve05") != 1)
 		{
-			GameCenter.SummitAchievement(5);
+			GameCenter.SubmitAchievement(5);
 			PlayerPrefs.SetInt("Archieve05", 1);
 		}
 	}
