@@ -4,7 +4,7 @@ public class Story : MonoBehaviour
 {
     public Transform[] sprite;
 
-    private bool isActive;
+    private bool isFadingOut;
 
     /// <summary>
     /// Skips the intro once it has been seen; the flag is set only after it fully fades out.
@@ -28,7 +28,7 @@ public class Story : MonoBehaviour
 
     void Update()
     {
-        if (isActive == false)
+        if (isFadingOut == false)
         {
             // Fades in one panel at a time, 0.01 alpha per frame, so each takes about 100 frames
             // before the next starts.
@@ -78,7 +78,7 @@ public class Story : MonoBehaviour
                 }
             }
 
-            isActive = true;
+            isFadingOut = true;
         }
     }
 }
