@@ -20,7 +20,7 @@ public class MainGame : MonoBehaviour {
 	public bool isActive;
 
 	public int  Score;
-	int TotalScore;
+	int StarCount;
 	int GoalScore;
 
 	public Transform HighScore;
@@ -128,7 +128,7 @@ public class MainGame : MonoBehaviour {
 				trans[i].GetComponent<SpriteRenderer>().sprite = Platform[Random.Range(0,6)];
 		}
         Score = 0;
-		TotalScore = 0;
+		StarCount = 0;
         // Goal for the first star; CheckUnlock advances it.
         GoalScore = Goal.GoalUnlock[stageIndex, 0];     
         // Pads stage numbers under 10 to two digits, e.g. index 4 shows STAGE 05.
@@ -234,7 +234,7 @@ public class MainGame : MonoBehaviour {
 		LostGame.FindChild ("Retry").GetComponent<SpriteRenderer> ().sprite = NextOff;
 		LostGame.FindChild ("Retry").GetComponent<GameOver> ().status = GameOver.Status.Next;
 		
-		LostGame.GetComponent<GameOver>().Complete(TotalScore);
+		LostGame.GetComponent<GameOver>().Complete(StarCount);
 		// No Next button after the final stage.
 		if (stageIndex == Stage.Length - 1) 
 		{
@@ -248,9 +248,9 @@ public class MainGame : MonoBehaviour {
 		} 
 		// Stores stars plus one so an unlocked, starless stage still reads nonzero; keeps only the
 		// best result.
-		if (PlayerPrefs.GetInt ((stageIndex + 1).ToString ()) < TotalScore + 1) 
+		if (PlayerPrefs.GetInt ((stageIndex + 1).ToString ()) < StarCount + 1) 
 		{
-			PlayerPrefs.SetInt ((stageIndex + 1).ToString (), TotalScore + 1);
+			PlayerPrefs.SetInt ((stageIndex + 1).ToString (), StarCount + 1);
 			PlayerPrefs.Save();
 		}
 		CheckAchievement ();
@@ -317,12 +317,12 @@ public class MainGame : MonoBehaviour {
     {
         // Exact equality, so Score must be raised one point at a time and checked each step or a
         // goal is skipped.
-        if (Score == GoalScore && TotalScore < 3)
+        if (Score == GoalScore && StarCount < 3)
         {
-            Unlock[TotalScore].GetComponent<UnlockEffect>().PlayEffect();
+            Unlock[StarCount].GetComponent<UnlockEffect>().PlayEffect();
 	        // After the third star the goal stays unchanged, as no further goal exists.
-	        GoalScore = TotalScore == 2 ? GoalScore : Goal.GoalUnlock[stageIndex, TotalScore + 1];
-            TotalScore++;
+	        GoalScore = StarCount == 2 ? GoalScore : Goal.GoalUnlock[stageIndex, StarCount + 1];
+            StarCount++;
         }
     }
 }
