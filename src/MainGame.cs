@@ -170,11 +170,11 @@ public class MainGame : MonoBehaviour {
             float X;
             // Spaces objects evenly, the last landing on the Complete marker.
             X = CompleteSign.position.x / number;
-            GameObject gameObject = Instantiate(FallingWater.gameObject);
-            gameObject.transform.position = new Vector2(X * (i +1), FallingWater.position.y);
-            gameObject.name = "Water";
-            gameObject.transform.parent = RandObject;
-            gameObject.gameObject.SetActive(true);
+            GameObject water = Instantiate(FallingWater.gameObject);
+            water.transform.position = new Vector2(X * (i +1), FallingWater.position.y);
+            water.name = "Water";
+            water.transform.parent = RandObject;
+            water.SetActive(true);
         }
 
         number = Random.Range((int)(CompleteSign.position.x / 20), (int)(CompleteSign.position.x / 10));
@@ -182,11 +182,11 @@ public class MainGame : MonoBehaviour {
         {
             float X;
             X = CompleteSign.position.x / number;
-            GameObject gameObject = Instantiate(Mouse.gameObject);
-            gameObject.transform.position = new Vector2(X * (i + 1), Mouse.position.y);
-            gameObject.gameObject.SetActive(true);
-            gameObject.name = "Mouse";
-            gameObject.transform.parent = RandObject;
+            GameObject mouse = Instantiate(Mouse.gameObject);
+            mouse.transform.position = new Vector2(X * (i + 1), Mouse.position.y);
+            mouse.SetActive(true);
+            mouse.name = "Mouse";
+            mouse.transform.parent = RandObject;
         }
     }
 
