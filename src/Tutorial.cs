@@ -25,11 +25,11 @@ public class Tutorial : MonoBehaviour {
 	
     private void DisableAll()
     {
-        Transform[] NameT = this.GetComponentsInChildren<Transform>();
-        for (int i = 0; i < NameT.Length; i++)
+        Transform[] children = this.GetComponentsInChildren<Transform>();
+        for (int i = 0; i < children.Length; i++)
         {
-            if (NameT[i].gameObject.name != this.name)
-                NameT[i].gameObject.SetActive(false);
+            if (children[i].gameObject.name != this.name)
+                children[i].gameObject.SetActive(false);
         }
         this.Ball.localPosition = Vector2.zero;
         step = 0;
