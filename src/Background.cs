@@ -17,9 +17,9 @@ public class Background : MonoBehaviour {
 
 		//Background 左循環
 		if(BG01.position.x < Camera.main.transform.position.x)
-			BG02.position = new Vector2(BG01.transform.position.x + BG01.GetComponent<SpriteRenderer>().bounds.size.x , BG01.position.y);
+			BG02.position = new Vector2(BG01.position.x + BG01.GetComponent<SpriteRenderer>().bounds.size.x , BG01.position.y);
 
 		if(BG02.position.x < Camera.main.transform.position.x)
-			BG01.position = new Vector2(BG02.transform.position.x + BG01.GetComponent<SpriteRenderer>().bounds.size.x, BG01.position.y);
+			BG01.position = new Vector2(BG02.position.x + BG01.GetComponent<SpriteRenderer>().bounds.size.x, BG01.position.y);
 		}
 }

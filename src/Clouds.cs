@@ -8,7 +8,7 @@ public class Clouds : MonoBehaviour {
 	void Start () {
 		// This puts Cloud01's left edge at the screen's left edge, since half the view width is
 		// orthographicSize times aspect.
-		PosX = Camera.main.transform.position.x - Camera.main.orthographicSize * (float)Screen.width / (float)Screen.height + Cloud01.GetComponent<SpriteRenderer>().bounds.size.x/2;
+		PosX = Camera.main.transform.position.x - Camera.main.orthographicSize * Screen.width / Screen.height + Cloud01.GetComponent<SpriteRenderer>().bounds.size.x/2;
 		Cloud01.position = new Vector2(PosX , 1);
 		PosX = Cloud01.position.x + Cloud01.GetComponent<SpriteRenderer>().bounds.size.x + Cloud01.GetComponent<SpriteRenderer>().bounds.size.x/20;
 		Cloud02.position = new Vector2(PosX , 1);

@@ -9,19 +9,19 @@ using GooglePlayGames;
 /// </summary>
 public class GameCenter : MonoBehaviour {
 	public static void ShowHighScore(){
-		GameObject.Find("GameCenter").gameObject.GetComponent<GameCenter>().HighScore();
+		GameObject.Find("GameCenter").GetComponent<GameCenter>().HighScore();
 	}
 	public static void SubmitAchievement(int stage){
-		GameObject.Find("GameCenter").gameObject.GetComponent<GameCenter>().Achievement(stage);
+		GameObject.Find("GameCenter").GetComponent<GameCenter>().Achievement(stage);
 	}
 	public static void Rate(){
-		GameObject.Find("GameCenter").gameObject.GetComponent<GameCenter>().RateGame();
+		GameObject.Find("GameCenter").GetComponent<GameCenter>().RateGame();
 	}
 	public static void More(){
-		GameObject.Find("GameCenter").gameObject.GetComponent<GameCenter>().MoreGame();
+		GameObject.Find("GameCenter").GetComponent<GameCenter>().MoreGame();
 	}
 	public static void SubmitScore(int score){
-		GameObject.Find("GameCenter").gameObject.GetComponent<GameCenter>().Score(score);
+		GameObject.Find("GameCenter").GetComponent<GameCenter>().Score(score);
 	}
 
 

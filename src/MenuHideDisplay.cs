@@ -19,10 +19,10 @@ public class MenuHideDisplay : MonoBehaviour
         BtnPos = new Vector3[Button.Length];
         for (int i = 0;  i < Button.Length; i++)
         {
-            Button[i].transform.position = new Vector2(transform.position.x, Button[i].transform.position.y);
-            BtnPos[i] = Button[i].transform.position;
+            Button[i].position = new Vector2(transform.position.x, Button[i].position.y);
+            BtnPos[i] = Button[i].position;
 
-            Button[i].transform.position = transform.position;
+            Button[i].position = transform.position;
         }
 
         isHide = true;

@@ -22,7 +22,7 @@ public class WaterEffect : MonoBehaviour {
             }
             else
             {
-                float x = Duplicate.transform.position.x - GetComponent<SpriteRenderer>().bounds.size.x;
+                float x = Duplicate.position.x - GetComponent<SpriteRenderer>().bounds.size.x;
                 transform.position = new Vector2(x, transform.position.y);
             }
         }
