@@ -22,8 +22,7 @@ public class LevelSelection : MonoBehaviour {
     }
     public void InitLevelMap()
     {
-        var obj = FindObjectOfType<AD_Controller>();
-        obj.hideBanner();
+        FindObjectOfType<AD_Controller>().hideBanner();
 
         // Resets to page one; TargetPos must match or Update would slide the map.
         Map.position = new Vector2();

@@ -41,10 +41,9 @@ public class MenuButton : MonoBehaviour
 
         if (name == "Start" && Input.GetKeyDown(KeyCode.Escape))
         {
-            // Assumes a BackPromote exists in the scene; if FindObjectOfType returns null the next
-            // call throws.
-            BackPromote Pro = FindObjectOfType<BackPromote>();
-            Pro.QuitOrPromote();
+            // Assumes a BackPromote exists in the scene; if FindObjectOfType returns null the call
+            // throws.
+            FindObjectOfType<BackPromote>().QuitOrPromote();
         }
 
         if (name == "GuideText" && Input.GetMouseButtonDown(0))
